@@ -1,0 +1,68 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Bonus popup that plays a sound, shows its multiplier and points, then removes itself.
+/// </summary>
+public class BonusHandler : MonoBehaviour {
+
+	public string tipo = "simple";
+	
+	public AudioClip sonidoBonusSimple;
+	public AudioClip sonidoBonusMega;
+	
+	GameObject cantidadBonus;
+	GameObject cantidadPuntaje;
+	
+	void Awake(){
+		cantidadBonus = transform.FindChild("cantidadBonus").gameObject;
+		cantidadPuntaje = transform.FindChild("cantidadPuntaje").gameObject;
+		// The labels go on the SuperGUI layer at order 100 so they draw above the rest of the
+		// scene.
+		cambiarSortingLayer();
+
+		
+	}
+
+	void Start () {
+		
+		setearBonus();
+		StartCoroutine(autoDestruccion());
+	}
+	
+	IEnumerator autoDestruccion(){
+		yield return new WaitForSeconds(3);
+		// Playing the clip backwards from its end reverses the entry animation before the popup is
+		// destroyed.
+		animation["bonus"].speed = -1;
+		animation["bonus"].normalizedTime = 1;
+		animation.Play("bonus");
+		yield return new WaitForSeconds(animation["bonus"].length);
+		Destroy(this.gameObject);
+	}
+
+	void setearBonus(){
+		// Any tipo other than "simple" is treated as a mega bonus.
+		if(tipo == "simple"){
+			ReproducirSonido.sonido(sonidoBonusSimple,transform.position);
+			string cantidad = "X"+5;
+			cantidadBonus.GetComponent<TextMesh>().text = cantidad;
+			cantidad = "+"+ControladorBonus.puntajeBonusSimple;
+			cantidadPuntaje.GetComponent<TextMesh>().text = cantidad;
+		}
+		else{
+			ReproducirSonido.sonido(sonidoBonusMega,transform.position);
+			string cantidad = "X"+10;
+			cantidadBonus.GetComponent<TextMesh>().text = cantidad;
+			cantidad = "+"+ControladorBonus.puntajeBonusMega;
+			cantidadPuntaje.GetComponent<TextMesh>().text = cantidad;
+		}
+	}
+	
+	void cambiarSortingLayer(){
+		cantidadBonus.renderer.sortingLayerName = "SuperGUI";
+		cantidadBonus.renderer.sortingOrder = 100;
+		cantidadPuntaje.renderer.sortingLayerName = "SuperGUI";
+		cantidadPuntaje.renderer.sortingOrder = 100;
+	}
+}
