@@ -1,0 +1,71 @@
+// Stand-in for the Google Play Games plug-in's Android client: signs in a local stand-in player one frame later and prints what the game shows and reports.
+using System;
+using GooglePlayGames.BasicApi;
+using UnityEngine;
+
+namespace GooglePlayGames.Android
+{
+    public class AndroidClient : IPlayGamesClient
+    {
+        // A test sets this before signing in to have the sign-in refused (callback false).
+        public static bool RefuseSignIn;
+
+        private const string PlayerId = "local_player";
+
+        private bool mAuthenticated;
+
+        public void Authenticate(Action<bool> callback)
+        {
+            bool refuse = RefuseSignIn;
+            Console.WriteLine("[PlayGames] sign-in requested");
+            Engine.Defer(() =>
+            {
+                mAuthenticated = !refuse;
+                Console.WriteLine(refuse ? "[PlayGames] sign-in refused" : "[PlayGames] signed in: " + PlayerId);
+                if (callback != null)
+                {
+                    callback(mAuthenticated);
+                }
+            });
+        }
+
+        public bool IsAuthenticated()
+        {
+            return mAuthenticated;
+        }
+
+        public void SignOut()
+        {
+            Console.WriteLine(mAuthenticated ? "[PlayGames] signed out: " + PlayerId : "[PlayGames] sign-out, not signed in");
+            mAuthenticated = false;
+        }
+
+        public void ShowAchievementsUI()
+        {
+            Console.WriteLine(mAuthenticated ? "[PlayGames] achievements UI" : "[PlayGames] achievements UI not shown, not signed in");
+        }
+
+        public void ShowLeaderboardUI(string leaderboardId)
+        {
+            Console.WriteLine((mAuthenticated ? "[PlayGames] leaderboard UI: " : "[PlayGames] leaderboard UI not shown, not signed in: ") + leaderboardId);
+        }
+
+        public void SubmitScore(string leaderboardId, long score, Action<bool> callback)
+        {
+            Console.WriteLine((mAuthenticated ? "[PlayGames] score reported: " : "[PlayGames] score refused, not signed in: ") + score + " to " + leaderboardId);
+            if (callback != null)
+            {
+                callback(mAuthenticated);
+            }
+        }
+
+        public void UnlockAchievement(string achievementId, Action<bool> callback)
+        {
+            Console.WriteLine((mAuthenticated ? "[PlayGames] achievement unlocked: " : "[PlayGames] achievement refused, not signed in: ") + achievementId);
+            if (callback != null)
+            {
+                callback(mAuthenticated);
+            }
+        }
+    }
+}

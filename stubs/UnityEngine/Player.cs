@@ -1,0 +1,164 @@
+// Stand-in for the phone's screen and touch: reads one command a line, feeds the engine's input, runs frames until
+// the game waits for the player, and prints the screen as text (the camera's X, the visible texts, and a numbered
+// list of what can be tapped).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public static class Player
+    {
+        /// <summary>The most game time run while waiting for the game to wait.</summary>
+        public const float MaxWait = 60;
+
+        static List<Collider2D> lastList = new List<Collider2D>();
+
+        public static void Run(TextReader entrada, TextWriter salida)
+        {
+            Engine.LoadScene(0);
+            RunUntilIdle();
+            salida.WriteLine(Describe());
+            string linea;
+            while (!Engine.quit && (linea = entrada.ReadLine()) != null)
+            {
+                if (linea.Trim() == "") continue;
+                string pantalla = Execute(linea);
+                if (!Engine.quit) salida.WriteLine(pantalla);
+            }
+        }
+
+        /// <summary>tocar N|NAME, arrastrar N|NAME DY, atras, esperar S, ver.</summary>
+        public static string Execute(string orden)
+        {
+            string[] p = orden.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            switch (p[0])
+            {
+                case "tocar": Tap(Target(p[1])); break;
+                case "arrastrar": Drag(Target(p[1]), float.Parse(p[2], CultureInfo.InvariantCulture)); break;
+                case "atras": Back(); break;
+                case "esperar": Wait(float.Parse(p[1], CultureInfo.InvariantCulture)); break;
+                case "ver": break;
+                default: return "unknown command: " + orden;
+            }
+            RunUntilIdle();
+            return Describe();
+        }
+
+        static Collider2D Target(string cual)
+        {
+            int n;
+            if (int.TryParse(cual, out n)) return n >= 1 && n <= lastList.Count ? lastList[n - 1] : null;
+            return Tappables().FirstOrDefault(c => c.name == cual || Path(c.gameObject).EndsWith(cual));
+        }
+
+        public static void Tap(Collider2D c)
+        {
+            if (c == null) { Console.WriteLine("[Player] nothing to tap there"); return; }
+            Vector2 punto = Camera.main.WorldToScreenPoint(c.bounds.center);
+            TouchFrame(punto, TouchPhase.Began);
+            TouchFrame(punto, TouchPhase.Ended);
+        }
+
+        /// <summary>Drags from the object's centre by dy world units over a few frames.</summary>
+        public static void Drag(Collider2D c, float dy)
+        {
+            if (c == null) { Console.WriteLine("[Player] nothing to drag there"); return; }
+            Vector3 centro = c.bounds.center;
+            TouchFrame(Camera.main.WorldToScreenPoint(centro), TouchPhase.Began);
+            const int pasos = 5;
+            for (int i = 1; i <= pasos; i++)
+                TouchFrame(Camera.main.WorldToScreenPoint(centro + new Vector3(0, dy * i / pasos, 0)), TouchPhase.Moved);
+            TouchFrame(Camera.main.WorldToScreenPoint(centro + new Vector3(0, dy, 0)), TouchPhase.Ended);
+        }
+
+        static void TouchFrame(Vector2 punto, TouchPhase fase)
+        {
+            Input.Feed(new Touch { position = punto, phase = fase }, KeyCode.None);
+            Engine.Frame();
+            Input.Feed(null, KeyCode.None);
+        }
+
+        /// <summary>The phone's back key, for one frame.</summary>
+        public static void Back()
+        {
+            Input.Feed(null, KeyCode.Escape);
+            Engine.Frame();
+            Input.Feed(null, KeyCode.None);
+        }
+
+        public static void Wait(float segundos)
+        {
+            for (int i = 0; i < Math.Round(segundos / Engine.FrameTime) && !Engine.quit; i++) Engine.Frame();
+        }
+
+        public static void RunUntilIdle()
+        {
+            for (int i = 0; i < MaxWait / Engine.FrameTime && Engine.Busy && !Engine.quit; i++) Engine.Frame();
+        }
+
+        /// <summary>Active, with an enabled collider, and in the camera's view.</summary>
+        public static List<Collider2D> Tappables()
+        {
+            Camera camara = Camera.main;
+            return Engine.ActiveComponents<Collider2D>()
+                .Where(c => c.enabled && c.bounds.size.x > 0 && c.bounds.size.y > 0 && camara.Sees(c.bounds)).ToList();
+        }
+
+        /// <summary>Visible texts: TextMesh and UI Text in view, and active GUITexts.</summary>
+        public static List<string> Texts()
+        {
+            Camera camara = Camera.main;
+            List<string> textos = new List<string>();
+            foreach (GameObject go in Engine.sceneObjects)
+            {
+                if (!go.activeInHierarchy) continue;
+                string texto = Text(go);
+                bool enVista = go.GetComponent<GUIText>() != null
+                    || (go.transform.lossyScale.x != 0 && camara.Sees(new Bounds(go.transform.position, Vector3.zero)));
+                if (!string.IsNullOrEmpty(texto) && enVista) textos.Add(Path(go) + ": " + texto);
+            }
+            return textos;
+        }
+
+        static string Text(GameObject go)
+        {
+            TextMesh tm = go.GetComponent<TextMesh>();
+            UI.Text ui = go.GetComponent<UI.Text>();
+            GUIText gt = go.GetComponent<GUIText>();
+            return tm != null ? tm.text : (ui != null ? ui.text : (gt != null && gt.enabled ? gt.text : null));
+        }
+
+        static IEnumerable<string> TextsWithin(GameObject go)
+        {
+            return go.GetComponentsInChildren<Component>().Select(c => Text(c.gameObject)).Where(t => !string.IsNullOrEmpty(t)).Distinct();
+        }
+
+        public static string Path(GameObject go)
+        {
+            Transform padre = go.transform.parent;
+            return padre == null ? go.name : Path(padre.gameObject) + "/" + go.name;
+        }
+
+        public static string Describe()
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.AppendLine("== screen x=" + Camera.main.transform.position.x.ToString(CultureInfo.InvariantCulture));
+            foreach (string t in Texts()) sb.AppendLine("  " + t);
+            lastList = Tappables();
+            for (int i = 0; i < lastList.Count; i++)
+            {
+                GameObject go = lastList[i].gameObject;
+                SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+                List<string> textos = TextsWithin(go).ToList();
+                if (textos.Count == 0 && go.transform.parent != null) textos = TextsWithin(go.transform.parent.gameObject).ToList();
+                sb.AppendLine(string.Format("  {0}. {1} [{2}]{3}", i + 1, Path(go), sr != null && sr.sprite != null ? sr.sprite.name : "",
+                    textos.Count > 0 ? " \"" + string.Join("\" \"", textos) + "\"" : ""));
+            }
+            return sb.ToString().TrimEnd();
+        }
+    }
+}
