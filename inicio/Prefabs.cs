@@ -149,8 +149,10 @@ public static class Prefabs {
 		GameObject o = imagen("Aviso", null, 0, 0, 5, 6, -2);
 		crecer(o, "aviso", 0.3f);
 		string[] botones = { "BotonCerrar", "BotonContinuar", "BotonSalir", "Contacto" };
+		float[] x = { 2, 0, -1.2f, 1.2f };
+		float[] y = { 2.5f, 1.5f, 0.5f, 0.5f };
 		for(int i = 0; i < botones.Length; i++) {
-			boton(botones[i], o, i == 0 ? 2 : 0, i == 0 ? 2.5f : 0.5f - i, 1.8f, 0.7f).layer = LayerMask.NameToLayer("Aviso");
+			boton(botones[i], o, x[i], y[i], i == 0 ? 0.7f : 1.8f, 0.7f).layer = LayerMask.NameToLayer("Aviso");
 		}
 		o.AddComponent<Aviso>();
 		return o;

@@ -23,6 +23,7 @@ public class GameManager : MonoBehaviour {
 		monedas = PlayerPrefs.GetInt("monedas");        
 		
 		clickHabilitado = true;
+		videoHabilitado = true;
 		ayudas = PlayerPrefs.GetInt("ayudas");
 		categoriaActual = PlayerPrefs.GetInt("categoriaActual");
 		
@@ -66,6 +67,7 @@ public class GameManager : MonoBehaviour {
 	public static void guardarPuntaje() {
 		PlayerPrefs.SetInt("puntaje",Mathf.Clamp(puntaje,0,1000000));
 		PlayerPrefs.SetInt("monedas",monedas);
+		ControladorStore.guardarAyudas();
 	}
 	
 	public static void save() {

@@ -148,20 +148,13 @@ namespace UnityEngine
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
+        /// <summary>An active object by name, or by path ("/a/b" from a root, "a/b" anywhere).</summary>
         public static GameObject Find(string nombre)
         {
-            if (nombre.Contains("/"))
-            {
-                string[] partes = nombre.Trim('/').Split(new char[] { '/' }, 2);
-                foreach (GameObject raiz in Engine.sceneObjects)
-                    if (raiz.transform.parent == null && raiz.name == partes[0] && raiz.activeInHierarchy)
-                    {
-                        Transform t = raiz.transform.Find(partes[1]);
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
-            }
-            return Engine.sceneObjects.FirstOrDefault(go => go.name == nombre && go.activeInHierarchy);
+            if (!nombre.Contains("/")) return Engine.sceneObjects.FirstOrDefault(go => go.name == nombre && go.activeInHierarchy);
+            string ruta = "/" + nombre.TrimStart('/');
+            return Engine.sceneObjects.FirstOrDefault(go => go.activeInHierarchy && !go.destroyed
+                && (nombre.StartsWith("/") ? "/" + Player.Path(go) == ruta : ("/" + Player.Path(go)).EndsWith(ruta)));
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

@@ -19,9 +19,7 @@ namespace UnityEngine
 
         public static void Run(TextReader entrada, TextWriter salida)
         {
-            Engine.LoadScene(0);
-            RunUntilIdle();
-            salida.WriteLine(Describe());
+            salida.WriteLine(Start());
             string linea;
             while (!Engine.quit && (linea = entrada.ReadLine()) != null)
             {
@@ -29,6 +27,14 @@ namespace UnityEngine
                 string pantalla = Execute(linea);
                 if (!Engine.quit) salida.WriteLine(pantalla);
             }
+        }
+
+        /// <summary>Loads scene 0 and plays until the game waits for the player.</summary>
+        public static string Start()
+        {
+            Engine.LoadScene(0);
+            RunUntilIdle();
+            return Describe();
         }
 
         /// <summary>tocar N|NAME, arrastrar N|NAME DY, atras, esperar S, ver.</summary>
@@ -154,7 +160,8 @@ namespace UnityEngine
                 GameObject go = lastList[i].gameObject;
                 SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
                 List<string> textos = TextsWithin(go).ToList();
-                if (textos.Count == 0 && go.transform.parent != null) textos = TextsWithin(go.transform.parent.gameObject).ToList();
+                if (textos.Count == 0 && go.transform.parent != null)
+                    textos = go.transform.parent.children.Select(c => Text(c.gameObject)).Where(t => !string.IsNullOrEmpty(t)).ToList();
                 sb.AppendLine(string.Format("  {0}. {1} [{2}]{3}", i + 1, Path(go), sr != null && sr.sprite != null ? sr.sprite.name : "",
                     textos.Count > 0 ? " \"" + string.Join("\" \"", textos) + "\"" : ""));
             }
