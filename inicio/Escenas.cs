@@ -120,7 +120,7 @@ public static class Escenas {
 	static void crearCategorias () {
 		GameObject categorias = objeto("Categorias", null, ControladorCamara.POSICION_NIVELES, 0);
 		ControladorCategorias cc = categorias.AddComponent<ControladorCategorias>();
-		cc.contenedorMovible = objeto("contenedorMovible", categorias, 0, 3.8f);
+		cc.contenedorMovible = objeto("contenedorMovible", categorias, 0, 0);
 		cc.referenciaBottom = objeto("referenciaBottom", categorias, 0, -4.6f);
 	}
 

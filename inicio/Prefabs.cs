@@ -55,12 +55,15 @@ public static class Prefabs {
 		return o;
 	}
 
+	/// <summary>
+	/// El fondo que se toca queda detras del header (z 2), que se toca aunque la lista pase por debajo.
+	/// </summary>
 	static GameObject bloqueCategoria () {
 		GameObject o = objeto("BloqueCategoria", null, 0, 0);
 		clip(o, "bloqueCategoria", 0.3f);
 		clip(o, "boton", 0.15f);
 		GameObject contenedor = objeto("Contenedor", o, 0, 0);
-		GameObject fondoCategoria = imagen("FondoCategoria", contenedor, 0, 0, 5.6f, 1.3f);
+		GameObject fondoCategoria = imagen("FondoCategoria", contenedor, 0, 0, 5.6f, 1.3f, 2);
 		fondoCategoria.AddComponent<BoxCollider2D>();
 		fondoCategoria.tag = "BloqueCategoria";
 		texto("Nombre", contenedor, 0, 0.3f);
@@ -86,7 +89,7 @@ public static class Prefabs {
 		GameObject o = objeto("BloqueApp", null, 0, 0);
 		clip(o, "bloqueApp", 0.3f);
 		GameObject contenedor = objeto("Container", o, 0, 0);
-		boton("fondo", contenedor, 0, 0, 5.6f, 1.2f, "BloqueApp");
+		boton("fondo", contenedor, 0, 0, 5.6f, 1.2f, "BloqueApp", 2);
 		texto("nombreApp", contenedor, 0.5f, 0.25f);
 		texto("comentarioApp", contenedor, 0.5f, -0.25f);
 		imagen("imagen", contenedor, -2.2f, 0, 0.9f, 0.9f);

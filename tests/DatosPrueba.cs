@@ -4,7 +4,8 @@ using System.Text.Json;
 
 /// <summary>
 /// Datos de prueba para el servidor de contenido: n categorias de nueve preguntas con las mismas
-/// respuestas, la primera con imagen, informacion y link, la segunda de dos palabras; y dos apps.
+/// respuestas, la primera con imagen, informacion y link, la segunda de dos palabras; y diez apps, mas
+/// de las que entran en la pantalla.
 /// </summary>
 public static class DatosPrueba {
 
@@ -30,12 +31,13 @@ public static class DatosPrueba {
 			});
 		}
 		guardar(Path.Combine(carpeta, "apps.json"), new {
-			apps = new[] { 1, 2 }.Select(a => new { nombre = "App " + a, comentario = "Comentario " + a, url = "market://details?id=com.prueba.app" + a, img = "app" + a + ".png" })
+			apps = Enumerable.Range(1, 10).Select(a => new { nombre = "App " + a, comentario = "Comentario " + a, url = "market://details?id=com.prueba.app" + a, img = "app" + a + ".png" })
 		});
 		string imagen = Path.Combine(raiz(), "stubs", "servidor", "datos", "img", "adivina-la-palabra", "perro.png");
 		File.Copy(imagen, Path.Combine(carpeta, "img", "adivina-la-palabra", "sol.png"));
-		File.Copy(imagen, Path.Combine(carpeta, "img", "apps", "app1.png"));
-		File.Copy(imagen, Path.Combine(carpeta, "img", "apps", "app2.png"));
+		for(int a = 1; a <= 10; a++) {
+			File.Copy(imagen, Path.Combine(carpeta, "img", "apps", "app" + a + ".png"));
+		}
 	}
 
 	static void guardar (string archivo, object valor) {

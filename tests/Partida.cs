@@ -109,6 +109,7 @@ public sealed class Partida : IDisposable {
 		hacer("tocar BotonJugar");
 		Player.Tap(ControladorCategorias.instancia.bloquesCategoria[n].transform.Find("Contenedor/FondoCategoria").GetComponent<BoxCollider2D>());
 		Player.RunUntilIdle();
+		pantalla = Player.Describe();
 	}
 
 	/// <summary>
