@@ -122,11 +122,40 @@ public sealed class Partida : IDisposable {
 	}
 
 	/// <summary>
-	/// Responde bien la pregunta en pantalla y espera el cartel de resultado.
+	/// Responde bien la pregunta en pantalla; el juego sigue solo hasta el cartel del nivel siguiente.
 	/// </summary>
 	public void responder () {
 		escribir(GameManager.respuestaCorrecta);
-		hacer("esperar 1");
+	}
+
+	/// <summary>
+	/// Desde el cartel de accion: deja pasar el anuncio si lo hay, toca el cartel y responde bien.
+	/// </summary>
+	public void resolverNivel () {
+		if(objeto("ads(Clone)") != null) {
+			hacer("esperar 3");
+		}
+		hacer("tocar cartelAccion");
+		responder();
+	}
+
+	/// <summary>
+	/// Desde la grilla de niveles, los nueve niveles de la categoria.
+	/// </summary>
+	public void jugarCategoria () {
+		jugarNivel(0);
+		responder();
+		for(int i = 1; i < 9; i++) {
+			resolverNivel();
+		}
+	}
+
+	/// <summary>
+	/// Toca lo que se puede tocar con ese nombre o ruta sin esperar a que el juego termine de responder.
+	/// </summary>
+	public void tocarYEsperar (string nombre, float segundos) {
+		Player.Tap(Player.Tappables().First(c => Player.Path(c.gameObject).EndsWith(nombre)));
+		Player.Wait(segundos);
 	}
 
 	public void Dispose () {
