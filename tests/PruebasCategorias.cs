@@ -68,7 +68,7 @@ public class PruebasCategorias {
 			p.hacer("tocar BotonJugar");
 			Transform contenedor = ControladorCategorias.instancia.contenedorMovible.transform;
 			float inicio = contenedor.position.y;
-			Player.Drag(bloque(4, "FondoCategoria").GetComponent<BoxCollider2D>(), 2);
+			Player.Drag(bloque(0, "FondoCategoria").GetComponent<BoxCollider2D>(), 2);
 			float soltado = contenedor.position.y;
 			Assert.True(soltado > inicio + 1.5f);
 			Player.Wait(0.5f);
