@@ -113,11 +113,18 @@ public sealed class Partida : IDisposable {
 	}
 
 	/// <summary>
-	/// Desde la grilla: toca el nivel, deja pasar el anuncio y toca el cartel de accion.
+	/// Desde la grilla: toca el nivel y deja pasar el anuncio hasta el cartel de accion.
 	/// </summary>
-	public void jugarNivel (int nivel) {
+	public void alCartel (int nivel) {
 		hacer("tocar Pantallas/" + nivel + "/Fondo");
 		hacer("esperar 3");
+	}
+
+	/// <summary>
+	/// Desde la grilla: el nivel, pasado el anuncio, con su pregunta en pantalla.
+	/// </summary>
+	public void jugarNivel (int nivel) {
+		alCartel(nivel);
 		hacer("tocar cartelAccion");
 	}
 

@@ -65,8 +65,7 @@ public class PruebasFin {
 		using(Partida p = new Partida()) {
 			p.abrirSinLogin();
 			p.irACategoria(0);
-			p.hacer("tocar Pantallas/0/Fondo");
-			p.hacer("esperar 3");
+			p.alCartel(0);
 			p.hacer("tocar BotonSettings");
 			Assert.True(encendido("bloqueSonidos"));
 			p.hacer("tocar bloqueSonidos");
@@ -105,8 +104,7 @@ public class PruebasFin {
 		using(Partida p = new Partida()) {
 			p.abrir(() => { PlayerPrefs.SetInt("aceptaLogueo", 0); PlayerPrefs.SetInt("puntaje", 500); PlayerPrefs.SetInt("1_0", 1); });
 			p.irACategoria(0);
-			p.hacer("tocar Pantallas/0/Fondo");
-			p.hacer("esperar 3");
+			p.alCartel(0);
 			p.hacer("tocar BotonSettings");
 			p.hacer("tocar bloqueReiniciar");
 			p.hacer("tocar Cancelar");
@@ -153,8 +151,7 @@ public class PruebasFin {
 			p.abrir(() => { PlayerPrefs.SetInt("aceptaLogueo", 0); PlayerPrefs.SetInt("monedas", 60); });
 			p.hacer("tocar botonMusicaOn");
 			p.irACategoria(0);
-			p.hacer("tocar Pantallas/0/Fondo");
-			p.hacer("esperar 3");
+			p.alCartel(0);
 			p.hacer("tocar BannerStore");
 			p.hacer("tocar BotonCanjear");
 			p.hacer("tocar CerrarStore");

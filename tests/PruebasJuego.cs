@@ -156,8 +156,7 @@ public class PruebasJuego {
 		using(Partida p = new Partida()) {
 			p.abrir(() => { PlayerPrefs.SetInt("aceptaLogueo", 0); PlayerPrefs.SetInt("monedas", 60); });
 			p.irACategoria(0);
-			p.hacer("tocar Pantallas/0/Fondo");
-			p.hacer("esperar 3");
+			p.alCartel(0);
 			p.hacer("tocar BannerStore");
 			Assert.Contains("Store/saldoDisponible: Disponible : 60", p.pantalla);
 			TextMesh mensaje = ControladorStore.instancia.transform.Find("mensaje").GetComponent<TextMesh>();
