@@ -8,26 +8,26 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        private static PlayGamesPlatform sInstance;
+        private static PlayGamesPlatform instance;
 
-        private readonly IPlayGamesClient mClient;
-        private readonly PlayGamesLocalUser mLocalUser;
+        private readonly IPlayGamesClient client;
+        private readonly PlayGamesLocalUser user;
 
         internal PlayGamesPlatform(IPlayGamesClient client)
         {
-            mClient = client;
-            mLocalUser = new PlayGamesLocalUser(this);
+            this.client = client;
+            user = new PlayGamesLocalUser(this);
         }
 
         public static PlayGamesPlatform Instance
         {
             get
             {
-                if (sInstance == null)
+                if (instance == null)
                 {
-                    sInstance = new PlayGamesPlatform(PlayGamesClientFactory.GetPlatformPlayGamesClient());
+                    instance = new PlayGamesPlatform(PlayGamesClientFactory.GetPlatformPlayGamesClient());
                 }
-                return sInstance;
+                return instance;
             }
         }
 
@@ -39,37 +39,37 @@ namespace GooglePlayGames
 
         public ILocalUser localUser
         {
-            get { return mLocalUser; }
+            get { return user; }
         }
 
         public void Authenticate(Action<bool> callback)
         {
-            mClient.Authenticate(callback);
+            client.Authenticate(callback);
         }
 
         public bool IsAuthenticated()
         {
-            return mClient.IsAuthenticated();
+            return client.IsAuthenticated();
         }
 
         public void SignOut()
         {
-            mClient.SignOut();
+            client.SignOut();
         }
 
         public void ShowAchievementsUI()
         {
-            mClient.ShowAchievementsUI();
+            client.ShowAchievementsUI();
         }
 
         public void ShowLeaderboardUI(string leaderboardId)
         {
-            mClient.ShowLeaderboardUI(leaderboardId);
+            client.ShowLeaderboardUI(leaderboardId);
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            mClient.SubmitScore(board, score, callback);
+            client.SubmitScore(board, score, callback);
         }
 
         // 100 unlocks the achievement; the stand-in has no incremental achievements, so a lower
@@ -78,10 +78,10 @@ namespace GooglePlayGames
         {
             if (progress >= 100.0)
             {
-                mClient.UnlockAchievement(achievementID, callback);
+                client.UnlockAchievement(achievementID, callback);
                 return;
             }
-            bool signedIn = mClient.IsAuthenticated();
+            bool signedIn = client.IsAuthenticated();
             Console.WriteLine("[PlayGames] progress reported: " + achievementID + " " + progress
                 + (signedIn ? " (not unlocked)" : " (refused, not signed in)"));
             if (callback != null)
@@ -93,21 +93,21 @@ namespace GooglePlayGames
 
     public class PlayGamesLocalUser : ILocalUser
     {
-        private readonly PlayGamesPlatform mPlatform;
+        private readonly PlayGamesPlatform platform;
 
         internal PlayGamesLocalUser(PlayGamesPlatform platform)
         {
-            mPlatform = platform;
+            this.platform = platform;
         }
 
         public void Authenticate(Action<bool> callback)
         {
-            mPlatform.Authenticate(callback);
+            platform.Authenticate(callback);
         }
 
         public bool authenticated
         {
-            get { return mPlatform.IsAuthenticated(); }
+            get { return platform.IsAuthenticated(); }
         }
     }
 }

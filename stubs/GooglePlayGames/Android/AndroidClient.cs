@@ -12,7 +12,7 @@ namespace GooglePlayGames.Android
 
         private const string PlayerId = "local_player";
 
-        private bool mAuthenticated;
+        private bool authenticated;
 
         public void Authenticate(Action<bool> callback)
         {
@@ -20,51 +20,51 @@ namespace GooglePlayGames.Android
             Console.WriteLine("[PlayGames] sign-in requested");
             Engine.Defer(() =>
             {
-                mAuthenticated = !refuse;
+                authenticated = !refuse;
                 Console.WriteLine(refuse ? "[PlayGames] sign-in refused" : "[PlayGames] signed in: " + PlayerId);
                 if (callback != null)
                 {
-                    callback(mAuthenticated);
+                    callback(authenticated);
                 }
             });
         }
 
         public bool IsAuthenticated()
         {
-            return mAuthenticated;
+            return authenticated;
         }
 
         public void SignOut()
         {
-            Console.WriteLine(mAuthenticated ? "[PlayGames] signed out: " + PlayerId : "[PlayGames] sign-out, not signed in");
-            mAuthenticated = false;
+            Console.WriteLine(authenticated ? "[PlayGames] signed out: " + PlayerId : "[PlayGames] sign-out, not signed in");
+            authenticated = false;
         }
 
         public void ShowAchievementsUI()
         {
-            Console.WriteLine(mAuthenticated ? "[PlayGames] achievements UI" : "[PlayGames] achievements UI not shown, not signed in");
+            Console.WriteLine(authenticated ? "[PlayGames] achievements UI" : "[PlayGames] achievements UI not shown, not signed in");
         }
 
         public void ShowLeaderboardUI(string leaderboardId)
         {
-            Console.WriteLine((mAuthenticated ? "[PlayGames] leaderboard UI: " : "[PlayGames] leaderboard UI not shown, not signed in: ") + leaderboardId);
+            Console.WriteLine((authenticated ? "[PlayGames] leaderboard UI: " : "[PlayGames] leaderboard UI not shown, not signed in: ") + leaderboardId);
         }
 
         public void SubmitScore(string leaderboardId, long score, Action<bool> callback)
         {
-            Console.WriteLine((mAuthenticated ? "[PlayGames] score reported: " : "[PlayGames] score refused, not signed in: ") + score + " to " + leaderboardId);
+            Console.WriteLine((authenticated ? "[PlayGames] score reported: " : "[PlayGames] score refused, not signed in: ") + score + " to " + leaderboardId);
             if (callback != null)
             {
-                callback(mAuthenticated);
+                callback(authenticated);
             }
         }
 
         public void UnlockAchievement(string achievementId, Action<bool> callback)
         {
-            Console.WriteLine((mAuthenticated ? "[PlayGames] achievement unlocked: " : "[PlayGames] achievement refused, not signed in: ") + achievementId);
+            Console.WriteLine((authenticated ? "[PlayGames] achievement unlocked: " : "[PlayGames] achievement refused, not signed in: ") + achievementId);
             if (callback != null)
             {
-                callback(mAuthenticated);
+                callback(authenticated);
             }
         }
     }
