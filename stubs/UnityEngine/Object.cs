@@ -192,7 +192,7 @@ namespace UnityEngine
         {
             for (Type t = GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
-                    if ((f.Attributes & FieldAttributes.NotSerialized) == 0) f.SetValue(this, CopyValue(f.GetValue(origen), copias));
+                    f.SetValue(this, CopyValue(f.GetValue(origen), copias));
         }
 
         static object CopyValue(object valor, Dictionary<Object, Object> copias)
