@@ -5,6 +5,7 @@ using System.Collections.Generic;
 public class Aviso : MonoBehaviour {
 	
 	bool botonApretado = false;
+	bool contactoAbierto = false;
 	
 	
 	void Start(){
@@ -14,6 +15,11 @@ public class Aviso : MonoBehaviour {
 	}
 	
 	void Update() {
+		// After Contacto the flag is cleared once the finger is lifted.
+		if(Input.touchCount == 0 && contactoAbierto){
+			botonApretado = false;
+			contactoAbierto = false;
+		}
 		if(Input.touchCount == 1 && !botonApretado){
 			Touch toque = Input.GetTouch(0);
 			Vector3 posicionTouch = toque.position;
@@ -33,10 +39,10 @@ public class Aviso : MonoBehaviour {
 						break;
 					case "Contacto":
 						contacto();
+						contactoAbierto = true;
 						break;
 				}
-			// The flag is set after any hit on that layer, so a single notice handles only one
-			// button press.
+			// The flag is set after any hit on that layer, so a held touch presses a button only once.
 			botonApretado = true;
 			}
 		}

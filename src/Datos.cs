@@ -202,12 +202,13 @@ public class Datos : MonoBehaviour {
 												
 												yield return www;
 												
-												// A failed thumbnail leaves a null entry and the
-												// loop keeps going, yet check is cleared below, so
-												// error stays set and no popup appears.
+												// A failed thumbnail stops the loop, as in
+												// getPreguntas; check stays set below, so Update
+												// shows the popup on its next frame.
 												if (!string.IsNullOrEmpty(www.error) || www.text == "false") {
 														print ("Error obteniendo la imagen solicitada");
 														error = true;
+														break;
 												} else {
 														Texture2D t = www.texture;
 														thumbsApps[i] = t;
@@ -219,7 +220,9 @@ public class Datos : MonoBehaviour {
 										i++;
 								}
 									
-								check = false;
+								if(!error) {
+										check = false;
+								}
 						}
 						Destroy(cargando);
 						GameManager.cargando = false;

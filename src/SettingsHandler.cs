@@ -147,7 +147,6 @@ public class SettingsHandler : MonoBehaviour {
 		yield return new WaitForSeconds(animation["pantallaPausa"].length);
 		GameManager.clickHabilitado = true;
 		GameManager.popup = false;
-		Destroy(gameObject);
 
 		GameObject fondoNegro = GameObject.FindGameObjectWithTag("FondoNegro");
 		if(fondoNegro != null) Destroy(fondoNegro);

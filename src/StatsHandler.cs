@@ -88,6 +88,7 @@ public class StatsHandler : MonoBehaviour {
 		// pantallaActual is reset only when the finished category is the one saved as current.
 		if(GameManager.categoriaActual == PlayerPrefs.GetInt("categoriaActual")){
 			GameManager.pantallaActual = 0;
+			PlayerPrefs.SetInt("pantallaActual", 0);
 		}
 		GameManager.pantallaSeleccionada = 0;
 		// Requires a block at indiceCategoria+1. It is unlocked and saved in prefs.

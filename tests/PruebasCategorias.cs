@@ -168,6 +168,20 @@ public class PruebasCategorias {
 	}
 
 	[Fact]
+	public void unaMiniaturaQueFallaMuestraElErrorEnOtrasAppsYNoDespues () {
+		using(Partida p = new Partida()) {
+			System.IO.File.Delete(System.IO.Path.Combine(p.carpeta, "datos", "img", "apps", "app2.png"));
+			p.abrirSinLogin();
+			p.hacer("tocar BotonMasJuegos");
+			Assert.Contains("Error(Clone)/texto: Error al conectarse al servidor", p.pantalla);
+			p.hacer("tocar CerrarError");
+			p.hacer("tocar BotonJugar");
+			Assert.DoesNotContain("Error(Clone)", p.pantalla);
+			Assert.Contains("\"Categoria 1\"", p.pantalla);
+		}
+	}
+
+	[Fact]
 	public void unaImagenQueFallaMuestraSuMensaje () {
 		using(Partida p = new Partida()) {
 			System.IO.File.Delete(System.IO.Path.Combine(p.carpeta, "datos", "img", "adivina-la-palabra", "sol.png"));

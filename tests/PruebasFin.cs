@@ -95,7 +95,10 @@ public class PruebasFin {
 			p.hacer("tocar BotonSettings");
 			p.hacer("tocar bloqueMenu");
 			Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);
-			Assert.Null(p.objeto("Pausa"));
+			p.irACategoria(0);
+			p.alCartel(0);
+			p.hacer("tocar BotonSettings");
+			Assert.Contains("bloqueMenu", p.pantalla);
 		}
 	}
 
@@ -142,6 +145,23 @@ public class PruebasFin {
 			Assert.False(ControladorJuego.instancia.header.activeInHierarchy);
 			p.hacer("tocar Navegacion/boton");
 			Assert.Equal(10, ControladorCamara.POSICION_ACTUAL);
+		}
+	}
+
+	[Fact]
+	public void laCategoriaSiguienteAvanzaNivelPorNivelAlVolverAAbrir () {
+		using(Partida p = new Partida()) {
+			p.abrirSinLogin();
+			p.irACategoria(0);
+			p.jugarCategoria();
+			p.hacer("tocar siguienteStats");
+			p.abrir();
+			p.irACategoria(1);
+			p.jugarNivel(0);
+			p.responder();
+			Assert.Equal(11, PlayerPrefs.GetInt("porcentaje_categoria_2"));
+			p.resolverNivel();
+			Assert.Equal(22, PlayerPrefs.GetInt("porcentaje_categoria_2"));
 		}
 	}
 

@@ -139,13 +139,12 @@ public class PruebasTitulo {
 		using(Partida p = new Partida()) {
 			p.abrirSinLogin();
 			p.hacer("tocar BotonAviso");
+			p.hacer("tocar Contacto");
 			p.hacer("tocar BotonContinuar");
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(p.salida.ToString(), "OpenURL: http://www.sample-studio.example/contacto/"));
 			Assert.Equal(1, PlayerPrefs.GetInt("avisado"));
 			Assert.Null(p.objeto("Aviso(Clone)"));
 			Assert.False(GameManager.popup);
-			p.hacer("tocar BotonAviso");
-			p.hacer("tocar Contacto");
-			Assert.True(p.seImprimio("[Application] OpenURL: http://www.sample-studio.example/contacto/"));
 		}
 	}
 

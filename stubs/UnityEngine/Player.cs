@@ -86,6 +86,8 @@ namespace UnityEngine
             Input.Feed(new Touch { position = punto, phase = fase }, KeyCode.None);
             Engine.Frame();
             Input.Feed(null, KeyCode.None);
+            // The finger is up for a frame after the touch ends.
+            if (fase == TouchPhase.Ended) Engine.Frame();
         }
 
         /// <summary>The phone's back key, for one frame.</summary>
