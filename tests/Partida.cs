@@ -43,7 +43,9 @@ public sealed class Partida : IDisposable {
 	/// </summary>
 	public Partida abrir (Action antes = null) {
 		preparar(antes);
-		pantalla = Player.Start();
+		Player.Start();
+		Player.RunUntilIdle();
+		pantalla = Player.Describe();
 		return this;
 	}
 
@@ -155,14 +157,6 @@ public sealed class Partida : IDisposable {
 		for(int i = 1; i < 9; i++) {
 			resolverNivel();
 		}
-	}
-
-	/// <summary>
-	/// Toca lo que se puede tocar con ese nombre o ruta sin esperar a que el juego termine de responder.
-	/// </summary>
-	public void tocarYEsperar (string nombre, float segundos) {
-		Player.Tap(Player.Tappables().First(c => Player.Path(c.gameObject).EndsWith(nombre)));
-		Player.Wait(segundos);
 	}
 
 	public void Dispose () {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -96,17 +95,8 @@ public class PruebasCategorias {
 				PlayerPrefs.SetInt("1_0", 1);
 			});
 			p.hacer("tocar BotonJugar");
-			Player.Tap(bloque(0, "FondoCategoria").GetComponent<BoxCollider2D>());
-			List<string> estados = new List<string>();
-			for(int i = 0; i < 100; i++) {
-				Engine.Frame();
-				string t = Datos.instancia.textoEstadoCarga.text;
-				if(t != "" && !estados.Contains(t)) {
-					estados.Add(t);
-				}
-			}
-			Assert.Contains("cargando imagen 1 de 9", estados);
-			Player.RunUntilIdle();
+			p.hacer("tocar FondoCategoria");
+			Assert.Contains("textoEstadoCarga: cargando imagen 1 de 9", p.pantalla);
 			Assert.Equal(20, ControladorCamara.POSICION_ACTUAL);
 			Assert.Equal(9, Datos.instancia.preguntas.Count);
 			Assert.Equal("sol.png", Datos.instancia.imagenes[0].name);

@@ -118,7 +118,7 @@ public class PruebasFin {
 			Assert.False(GameManager.popup2);
 
 			p.hacer("tocar bloqueReiniciar");
-			p.hacer("tocar popupReiniciar(Clone)/Reiniciar");
+			p.hacer("tocar Reiniciar");
 			Assert.False(PlayerPrefs.HasKey("1_0"));
 			Assert.Equal(0, GameManager.puntaje);
 			Assert.Equal(0, ControladorCamara.POSICION_ACTUAL);

@@ -159,12 +159,11 @@ public class PruebasJuego {
 			p.alCartel(0);
 			p.hacer("tocar BannerStore");
 			Assert.Contains("Store/saldoDisponible: Disponible : 60", p.pantalla);
-			TextMesh mensaje = ControladorStore.instancia.transform.Find("mensaje").GetComponent<TextMesh>();
-			p.tocarYEsperar("BotonCanjear", 0.5f);
-			Assert.Equal("Canje realizado!", mensaje.text);
+			p.hacer("tocar BotonCanjear");
+			Assert.Contains("Store/mensaje: Canje realizado!", p.pantalla);
 			Assert.Equal(1, GameManager.ayudas);
-			p.tocarYEsperar("BotonCanjear", 0.5f);
-			Assert.Equal("No tienes suficientes monedas", mensaje.text);
+			p.hacer("tocar BotonCanjear");
+			Assert.Contains("Store/mensaje: No tienes suficientes monedas", p.pantalla);
 			Assert.Equal(10, GameManager.monedas);
 
 			p.hacer("tocar BotonVideo");

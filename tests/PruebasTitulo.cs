@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -14,8 +13,8 @@ public class PruebasTitulo {
 			Assert.Equal("Main", Application.loadedLevelName);
 
 			p.preparar();
-			Engine.LoadScene(0);
-			Player.Back();
+			Player.Start();
+			p.hacer("atras");
 			Assert.True(Engine.quit);
 			Assert.Equal("Intro", Application.loadedLevelName);
 			Assert.True(p.seImprimio("[StartApp] back pressed"));
@@ -62,16 +61,9 @@ public class PruebasTitulo {
 	public void elBotonDeSesionEntraYSale () {
 		using(Partida p = new Partida()) {
 			p.abrirSinLogin();
-			List<string> textos = new List<string>();
-			Player.Tap(p.objeto("Login/boton").GetComponent<BoxCollider2D>());
-			for(int i = 0; i < 200; i++) {
-				Engine.Frame();
-				string t = HeaderPrincipal.textoEstado.guiText.text;
-				if(t != "" && !textos.Contains(t)) {
-					textos.Add(t);
-				}
-			}
-			Assert.Equal(new[] { "Por favor espere", "Perfecto!" }, textos);
+			p.hacer("tocar Login/boton");
+			Assert.Contains("shown meanwhile:\n    Main Camera/HeaderPrincipal/ContenedorHeaderPrincipal/textoEstado: Por favor espere\n"
+				+ "    Main Camera/HeaderPrincipal/ContenedorHeaderPrincipal/textoEstado: Perfecto!", p.pantalla);
 			Assert.True(GameManager.logueado);
 			Assert.Equal("spriteLogout", p.objeto("Login/boton").GetComponent<SpriteRenderer>().sprite.name);
 

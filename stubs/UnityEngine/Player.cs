@@ -1,6 +1,6 @@
 // Stand-in for the phone's screen and touch: reads one command a line, feeds the engine's input, runs frames until
-// the game waits for the player, and prints the screen as text (the camera's X, the visible texts, and a numbered
-// list of what can be tapped).
+// the game waits for the player, and prints the screen as text (the camera's X, the texts shown meanwhile, the
+// visible texts and images, and a numbered list of what can be tapped).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +17,10 @@ namespace UnityEngine
 
         static List<Collider2D> lastList = new List<Collider2D>();
 
+        /// <summary>Texts shown while a command runs, in the order they appeared; null between commands.</summary>
+        static List<string> shown;
+        static HashSet<string> known;
+
         public static void Run(TextReader entrada, TextWriter salida)
         {
             salida.WriteLine(Start());
@@ -29,11 +33,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Loads scene 0 and plays until the game waits for the player.</summary>
+        /// <summary>Loads scene 0 and prints it; the first command goes on from there.</summary>
         public static string Start()
         {
             Engine.LoadScene(0);
-            RunUntilIdle();
             return Describe();
         }
 
@@ -41,6 +44,8 @@ namespace UnityEngine
         public static string Execute(string orden)
         {
             string[] p = orden.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            shown = new List<string>();
+            known = new HashSet<string>(Texts());
             switch (p[0])
             {
                 case "tocar": Tap(Target(p[1])); break;
@@ -48,17 +53,19 @@ namespace UnityEngine
                 case "atras": Back(); break;
                 case "esperar": Wait(float.Parse(p[1], CultureInfo.InvariantCulture)); break;
                 case "ver": break;
-                default: return "unknown command: " + orden;
+                default: shown = null; return "unknown command: " + orden;
             }
             RunUntilIdle();
-            return Describe();
+            string pantalla = Describe();
+            shown = null;
+            return pantalla;
         }
 
         static Collider2D Target(string cual)
         {
             int n;
             if (int.TryParse(cual, out n)) return n >= 1 && n <= lastList.Count ? lastList[n - 1] : null;
-            return Tappables().FirstOrDefault(c => c.name == cual || Path(c.gameObject).EndsWith(cual));
+            return Tappables().FirstOrDefault(c => c.name == cual || Path(c.gameObject) == cual || Path(c.gameObject).EndsWith("/" + cual));
         }
 
         public static void Tap(Collider2D c)
@@ -84,28 +91,37 @@ namespace UnityEngine
         static void TouchFrame(Vector2 punto, TouchPhase fase)
         {
             Input.Feed(new Touch { position = punto, phase = fase }, KeyCode.None);
-            Engine.Frame();
+            Frame();
             Input.Feed(null, KeyCode.None);
             // The finger is up for a frame after the touch ends.
-            if (fase == TouchPhase.Ended) Engine.Frame();
+            if (fase == TouchPhase.Ended) Frame();
+        }
+
+        /// <summary>One frame; while a command runs, notes the texts that it showed.</summary>
+        static void Frame()
+        {
+            Engine.Frame();
+            if (shown == null) return;
+            foreach (string t in Texts())
+                if (known.Add(t)) shown.Add(t);
         }
 
         /// <summary>The phone's back key, for one frame.</summary>
         public static void Back()
         {
             Input.Feed(null, KeyCode.Escape);
-            Engine.Frame();
+            Frame();
             Input.Feed(null, KeyCode.None);
         }
 
         public static void Wait(float segundos)
         {
-            for (int i = 0; i < Math.Round(segundos / Engine.FrameTime) && !Engine.quit; i++) Engine.Frame();
+            for (int i = 0; i < Math.Round(segundos / Engine.FrameTime) && !Engine.quit; i++) Frame();
         }
 
         public static void RunUntilIdle()
         {
-            for (int i = 0; i < MaxWait / Engine.FrameTime && Engine.Busy && !Engine.quit; i++) Engine.Frame();
+            for (int i = 0; i < MaxWait / Engine.FrameTime && Engine.Busy && !Engine.quit; i++) Frame();
         }
 
         /// <summary>Active, with an enabled collider, and in the camera's view.</summary>
@@ -151,12 +167,27 @@ namespace UnityEngine
             return padre == null ? go.name : Path(padre.gameObject) + "/" + go.name;
         }
 
+        /// <summary>Visible sprites in view that can't be tapped, as their path and sprite's name.</summary>
+        public static List<string> Images()
+        {
+            Camera camara = Camera.main;
+            return Engine.ActiveComponents<SpriteRenderer>()
+                .Where(r => r.enabled && r.sprite != null && r.color.a > 0 && r.material.color.a > 0 && r.bounds.size.x > 0 && r.bounds.size.y > 0
+                    && camara.Sees(r.bounds) && !lastList.Any(c => c.gameObject == r.gameObject))
+                .Select(r => Path(r.gameObject) + " [" + r.sprite.name + "]").ToList();
+        }
+
         public static string Describe()
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("== screen x=" + Camera.main.transform.position.x.ToString(CultureInfo.InvariantCulture));
-            foreach (string t in Texts()) sb.AppendLine("  " + t);
+            List<string> visibles = Texts();
+            List<string> idos = shown == null ? new List<string>() : shown.Where(t => !visibles.Contains(t)).ToList();
+            if (idos.Count > 0) sb.AppendLine("  shown meanwhile:");
+            foreach (string t in idos) sb.AppendLine("    " + t);
+            foreach (string t in visibles) sb.AppendLine("  " + t);
             lastList = Tappables();
+            foreach (string i in Images()) sb.AppendLine("  " + i);
             for (int i = 0; i < lastList.Count; i++)
             {
                 GameObject go = lastList[i].gameObject;
