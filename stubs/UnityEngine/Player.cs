@@ -65,7 +65,7 @@ namespace UnityEngine
         {
             int n;
             if (int.TryParse(cual, out n)) return n >= 1 && n <= lastList.Count ? lastList[n - 1] : null;
-            return Tappables().FirstOrDefault(c => c.name == cual || Path(c.gameObject) == cual || Path(c.gameObject).EndsWith("/" + cual));
+            return Tappables().FirstOrDefault(c => ("/" + Path(c.gameObject)).EndsWith("/" + cual));
         }
 
         public static void Tap(Collider2D c)
