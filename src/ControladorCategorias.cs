@@ -320,7 +320,7 @@ public class ControladorCategorias : MonoBehaviour
 	
 	void comenzarJuego ()
 	{
-		Camera.main.SendMessage ("cambiarCamara", ControladorCamara.POSICION_PANTALLAS);
+		Camera.main.SendMessage ("cambiarCamara", ControladorPantallas.instancia.gameObject);
 	}
 
 	public void mostrarCargando ()

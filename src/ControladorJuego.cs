@@ -25,6 +25,7 @@ public class ControladorJuego : MonoBehaviour {
 	private bool rc;
 	private bool tiempo;
 	private GameObject cartel;
+	private Sprite spriteMensaje;
 	private GameObject bannerStore;
 	private GUIText textoPregunta;
 	private string[] ides;
@@ -42,6 +43,7 @@ public class ControladorJuego : MonoBehaviour {
 			instancia = this;
 		}
 		cartel = GameObject.Find ("Cartel");
+		spriteMensaje = cartel.transform.FindChild("Mensaje").GetComponent<SpriteRenderer>().sprite;
 		bannerStore = GameObject.Find ("BannerStore");
 		img.SetActive(false);
 	}
@@ -337,6 +339,7 @@ public class ControladorJuego : MonoBehaviour {
 	{
 		GameObject mensaje = cartel.transform.FindChild("Mensaje").gameObject;
 		GameObject fondoCartel = cartel.transform.FindChild("fondoCartel").gameObject;
+		mensaje.GetComponent<SpriteRenderer>().sprite = spriteMensaje;
 		if(rc)
 		{
 			cartel.GetComponent<SpriteRenderer>().color = colores[0];

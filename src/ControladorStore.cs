@@ -21,6 +21,7 @@ public class ControladorStore : MonoBehaviour {
 		private GameObject mensaje;
 		private GameObject fondoNegro;
 		private string textoMensaje;
+		private int mensajesMostrados;
 
 		void Awake ()
 		{
@@ -243,7 +244,12 @@ public class ControladorStore : MonoBehaviour {
 				TextMesh tm = (TextMesh)mensaje.GetComponent<TextMesh> ();
 				mensaje.SetActive (true);
 				tm.text = texto;
+				int numero = ++mensajesMostrados;
 				yield return new WaitForSeconds (2);
+				// Only the latest message hides it.
+				if (numero != mensajesMostrados) {
+						yield break;
+				}
 				tm.text = string.Empty;
 				mensaje.SetActive (false);
 		}

@@ -43,9 +43,8 @@ public class ControladorTablero : MonoBehaviour {
 		// The answer is split into rows on space, comma, period, colon and tab. Consecutive
 		// separators produce empty rows that take a row's height but hold no blocks.
 		arrayPalabras = GameManager.respuestaCorrecta.Split (new char[] {' ', ',', '.', ':', '\t'});
-		// One block per character other than a space. Commas, periods, colons and tabs are counted
-		// here but dropped from the rows, so then the array has more slots than blocks created.
-		bloques = new GameObject[GameManager.respuestaCorrecta.Replace(" ",string.Empty).Length];
+		// One block per character of the rows, so separators get no block.
+		bloques = new GameObject[string.Concat (arrayPalabras).Length];
 		GameManager.letras = GameManager.respuestaCorrecta.ToCharArray ();
 		// Order matters: sizes come from the longest word, blocks are placed using those sizes,
 		// and letters go into the blocks that now exist.
@@ -226,11 +225,11 @@ public class ControladorTablero : MonoBehaviour {
 	
 	public void ingresarLetras ()
 	{
-		string respuestaSinEspacios = GameManager.respuestaCorrecta.Replace (" ",string.Empty);
+		string respuestaSinEspacios = string.Concat (arrayPalabras);
 		int contador = 0;
 		foreach (GameObject bloque in bloques) {
-			// Letters fill the blocks in order, skipping only spaces. The bound stops reading past
-			// the end of the string.
+			// Letters fill the blocks in order, skipping the separators. The bound stops reading
+			// past the end of the string.
 			if (contador < respuestaSinEspacios.Length) {
 				BloqueLetra tl = bloque.GetComponent<BloqueLetra> ();
 				tl.setLetra (respuestaSinEspacios [contador].ToString ());

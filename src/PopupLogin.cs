@@ -33,9 +33,7 @@ public class PopupLogin : MonoBehaviour {
 	
 	void Update () {
 
-		// Escape is not guarded by _botonApretado, so pressing it repeatedly can start cerrar more
-		// than once.
-		if(Input.GetKeyDown(KeyCode.Escape)){ 
+		if(Input.GetKeyDown(KeyCode.Escape) && !_botonApretado){ 
 
 			StartCoroutine(cerrar(false, null));
 

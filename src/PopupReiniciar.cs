@@ -41,9 +41,8 @@ public class PopupReiniciar : MonoBehaviour {
 		// Input is only handled while the camera is on the settings screen at position 30.
 		if(ControladorCamara.POSICION_ACTUAL == 30){
 			
-			if(Input.GetKeyDown(KeyCode.Escape)){ 
+			if(Input.GetKeyDown(KeyCode.Escape) && !_botonApretado){ 
 				
-				// Escape does not check _botonApretado, so cerrar can be started more than once.
 				StartCoroutine(cerrar(false));
 				
 			}

@@ -99,7 +99,7 @@ public class SettingsHandler : MonoBehaviour {
 	}
 
 	IEnumerator cerrarSettings(GameObject o){
-		o.animation["boton"].speed /= Time.timeScale;
+		if(Time.timeScale > 0) o.animation["boton"].speed = 1 / Time.timeScale;
 		o.animation.Play("boton");
 		yield return new WaitForSeconds(o.animation["boton"].length * Time.timeScale);
 		animation["pantallaPausa"].speed = -1;

@@ -83,8 +83,8 @@ public class Util : MonoBehaviour {
 	public void animacion(GameObject go, string animation, int speed){
 		if(go.GetComponent<Animation>()!=null && go.animation[animation] != null){
 			go.animation[animation].speed = speed;
-			// A speed of 1 or more starts at the beginning. Any lower speed, including 0.5, starts
-			// at the end, so -1 plays backwards.
+			// A positive speed starts at the beginning. Any other speed starts at the end, so -1
+			// plays backwards.
 			go.animation[animation].normalizedTime = speed >=1 ? 0 : 1;
 			go.animation.Play(animation);
 		}
@@ -93,7 +93,7 @@ public class Util : MonoBehaviour {
 	public void animacion(GameObject go, string animation, float speed){
 		if(go.GetComponent<Animation>()!=null && go.animation[animation] != null){
 			go.animation[animation].speed = speed;
-			go.animation[animation].normalizedTime = speed >=1.0f ? 0 : 1;
+			go.animation[animation].normalizedTime = speed >0 ? 0 : 1;
 			go.animation.Play(animation);
 		}
 	}

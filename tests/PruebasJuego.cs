@@ -73,8 +73,11 @@ public class PruebasJuego {
 	}
 
 	[Fact]
-	public void unaRespuestaDeDosPalabrasVaEnDosFilas () {
-		using(Partida p = enPregunta(new Partida())) {
+	public void lasPalabrasDeLaRespuestaVanEnFilasSinSusSeparadores () {
+		using(Partida p = new Partida()) {
+			string preguntas = System.IO.Path.Combine(p.carpeta, "datos", "com.exampleapps.adivinaLaPalabra", "preguntas", "1.json");
+			System.IO.File.WriteAllText(preguntas, System.IO.File.ReadAllText(preguntas).Replace("\"nube\"", "\"nube, cielo\""));
+			enPregunta(p);
 			p.responder();
 			p.hacer("tocar cartelAccion");
 			Assert.Equal("mar azul", GameManager.respuestaCorrecta);
@@ -82,6 +85,12 @@ public class PruebasJuego {
 			float[] filas = ControladorTablero.instancia.bloques.Select(b => b.transform.position.y).Distinct().ToArray();
 			Assert.Equal(2, filas.Length);
 			Assert.Equal(3, ControladorTablero.instancia.bloques.Count(b => b.transform.position.y == filas[0]));
+
+			p.responder();
+			p.hacer("tocar cartelAccion");
+			Assert.Equal("nubecielo", string.Concat(tablero().Select(b => b.letra)));
+			p.escribir("nubecielo");
+			Assert.Equal(3, GameManager.pantallaSeleccionada);
 		}
 	}
 
