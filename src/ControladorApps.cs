@@ -57,7 +57,7 @@ public class ControladorApps : MonoBehaviour {
 	
 	void Update () {
 		// Input is handled only while the camera is at -10, the position of the apps screen.
-		if(ControladorCamara.POSICION_ACTUAL == -10){
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_APPS){
 			if(Input.GetKeyDown(KeyCode.Escape) && ControladorCamara.cambiar){
 				salir();
 			}
@@ -156,7 +156,7 @@ public class ControladorApps : MonoBehaviour {
 				bloques[i].GetComponent<BloqueApp>().url = app["url"].ToString();
 				bloques[i].transform.parent = transform.FindChild("ContenedorBloquesApps");
 				
-				float posicionX = -10 ;
+				float posicionX = ControladorCamara.POSICION_APPS ;
 				// Blocks are stacked downward from the top marker, one block height apart.
 				float posicionY = referenciaTop.transform.position.y - (medidas.y *(i));
 				Vector3 nuevaPosicion = new Vector3(posicionX ,posicionY ,bloques[i].transform.position.z);

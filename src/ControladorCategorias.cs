@@ -43,7 +43,7 @@ public class ControladorCategorias : MonoBehaviour
 	{
 		// One loading indicator is made at X 10, the category screen, and kept hidden until
 		// needed.
-		cargando = Instantiate (Resources.Load ("CargandoGrande"), new Vector3 (10, 1), Quaternion.identity) as GameObject;
+		cargando = Instantiate (Resources.Load ("CargandoGrande"), new Vector3 (ControladorCamara.POSICION_NIVELES, 1), Quaternion.identity) as GameObject;
 		ocultarCargando ();	
 	}
 

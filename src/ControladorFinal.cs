@@ -29,7 +29,7 @@ public class ControladorFinal : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if(ControladorCamara.POSICION_ACTUAL == 30)
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO)
 		{
 			if(Input.touchCount == 1)
 			{

@@ -105,7 +105,7 @@ public class ControladorJuego : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(ControladorCamara.POSICION_ACTUAL == 30)
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO)
 		{
 			// Escape only leaves when the camera is allowed to change and no popup is open, so a
 			// store or final screen is not skipped.

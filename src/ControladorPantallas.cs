@@ -54,7 +54,7 @@ public class ControladorPantallas : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(ControladorCamara.POSICION_ACTUAL == 20)
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PANTALLAS)
 		{
 			if( (Input.GetKeyDown(KeyCode.Escape)) && ControladorCamara.cambiar)
 			{

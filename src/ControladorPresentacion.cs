@@ -89,7 +89,7 @@ public class ControladorPresentacion : MonoBehaviour {
 		void Update ()
 		{
 				// Input is handled only while the camera sits at X 0, the title screen position.
-				if (ControladorCamara.POSICION_ACTUAL == 0) {
+				if (ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PRESENTACION) {
 						if (Input.GetKeyDown (KeyCode.Escape) && ControladorCamara.cambiar && !GameManager.popup) {
 								cerrarApp ();
 						}

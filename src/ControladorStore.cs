@@ -89,7 +89,7 @@ public class ControladorStore : MonoBehaviour {
 						fondoNegro = (GameObject)Instantiate (Resources.Load ("fondoNegro"));
 						// The backdrop is placed at X 30, the store's camera position tested in
 						// Update.
-						fondoNegro.GetComponent<FondoNegro> ().PosX = 30;
+						fondoNegro.GetComponent<FondoNegro> ().PosX = ControladorCamara.POSICION_JUEGO;
 						fondoNegro.renderer.sortingLayerName = "SuperGUI";
 						fondoNegro.renderer.sortingOrder = -20;
 				}
@@ -98,7 +98,7 @@ public class ControladorStore : MonoBehaviour {
 		void Update ()
 		{
 				// The store reacts to input only while the camera is at X 30.
-				if (ControladorCamara.POSICION_ACTUAL == 30) {
+				if (ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO) {
 						if (Input.GetKeyDown (KeyCode.Escape) && !botonApretado) {
 								StartCoroutine (cerrarStore ());
 						}

@@ -174,7 +174,7 @@ public class Datos : MonoBehaviour {
 		public IEnumerator getApps() {
 				if(apps == null) {
 						
-						GameObject cargando = (GameObject) Instantiate(Resources.Load("CargandoGrande"), new Vector3(-10,1), Quaternion.identity);
+						GameObject cargando = (GameObject) Instantiate(Resources.Load("CargandoGrande"), new Vector3(ControladorCamara.POSICION_APPS,1), Quaternion.identity);
 						GameManager.cargando = true;
 						check = true;
 						startTime = Time.time;

@@ -131,7 +131,7 @@ public class HeaderPrincipal : MonoBehaviour {
 		GameObject boton = botonNavegacion.transform.FindChild("boton").gameObject;
 
 		// Position 0 shows the first sprite; every other camera position shows the second.
-		if(ControladorCamara.POSICION_ACTUAL == 0){
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PRESENTACION){
 
 			boton.GetComponent<SpriteRenderer>().sprite = imgNavegacion[0];
 
@@ -186,7 +186,7 @@ public class HeaderPrincipal : MonoBehaviour {
 
 		// At position 30 the game's own header replaces this one; the checks avoid toggling the
 		// objects every frame.
-		if( ControladorCamara.POSICION_ACTUAL == 30){
+		if( ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO){
 
 			if(HeaderPrincipal.contenedorHeader.activeInHierarchy){
 				HeaderPrincipal.deshabilitar();
@@ -219,7 +219,7 @@ public class HeaderPrincipal : MonoBehaviour {
 
 		// The action depends on the camera position at the end of the animation, not at the time
 		// of the tap.
-		if( ControladorCamara.POSICION_ACTUAL == 10){
+		if( ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_NIVELES){
 
 			if(!GameManager.cargando){
 
@@ -229,19 +229,19 @@ public class HeaderPrincipal : MonoBehaviour {
 			}
 
 
-		}else if( ControladorCamara.POSICION_ACTUAL == 0){
+		}else if( ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PRESENTACION){
 
 			ControladorPresentacion.instancia.cerrarApp();
 			
-		}else if(ControladorCamara.POSICION_ACTUAL == -10){
+		}else if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_APPS){
 
 			ControladorApps.instancia.salir();
 
-		}else if(ControladorCamara.POSICION_ACTUAL == 30){
+		}else if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO){
 
 			ControladorPantallas.instancia.inicializar();
 
-		}else if(ControladorCamara.POSICION_ACTUAL == 20){
+		}else if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_PANTALLAS){
 
 			StartCoroutine(ControladorCategorias.instancia.inicializar());
 

@@ -39,7 +39,7 @@ public class PopupReiniciar : MonoBehaviour {
 	
 	void Update () {
 		// Input is only handled while the camera is on the settings screen at position 30.
-		if(ControladorCamara.POSICION_ACTUAL == 30){
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO){
 			
 			if(Input.GetKeyDown(KeyCode.Escape) && !_botonApretado){ 
 				

@@ -38,7 +38,7 @@ public class SettingsHandler : MonoBehaviour {
 
 	void Update () {
 
-		if(ControladorCamara.POSICION_ACTUAL == 30){
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO){
 			if(Input.touchCount == 1 && !GameManager.popup2){
 				
 				Touch touch = Input.GetTouch(0);

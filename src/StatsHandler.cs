@@ -45,7 +45,7 @@ public class StatsHandler : MonoBehaviour {
 	
 	void Update () 
 	{		
-		if(ControladorCamara.POSICION_ACTUAL == 30)
+		if(ControladorCamara.POSICION_ACTUAL == ControladorCamara.POSICION_JUEGO)
 		{
 			// Exactly one touch is required, so a multi-touch gesture presses nothing.
 			if(Input.touchCount == 1){
