@@ -31,7 +31,7 @@ public class BonusHandler : MonoBehaviour {
 	}
 	
 	IEnumerator autoDestruccion(){
-		yield return new WaitForSeconds(3);
+		yield return new WaitForSeconds(ControladorBonus.DURACION_BONUS);
 		// Playing the clip backwards from its end reverses the entry animation before the popup is
 		// destroyed.
 		animation["bonus"].speed = -1;
@@ -45,14 +45,14 @@ public class BonusHandler : MonoBehaviour {
 		// Any tipo other than "simple" is treated as a mega bonus.
 		if(tipo == "simple"){
 			ReproducirSonido.sonido(sonidoBonusSimple,transform.position);
-			string cantidad = "X"+5;
+			string cantidad = "X"+ControladorBonus.CANTIDAD_BONUS_SIMPLE;
 			cantidadBonus.GetComponent<TextMesh>().text = cantidad;
 			cantidad = "+"+ControladorBonus.puntajeBonusSimple;
 			cantidadPuntaje.GetComponent<TextMesh>().text = cantidad;
 		}
 		else{
 			ReproducirSonido.sonido(sonidoBonusMega,transform.position);
-			string cantidad = "X"+10;
+			string cantidad = "X"+ControladorBonus.CANTIDAD_BONUS_MEGA;
 			cantidadBonus.GetComponent<TextMesh>().text = cantidad;
 			cantidad = "+"+ControladorBonus.puntajeBonusMega;
 			cantidadPuntaje.GetComponent<TextMesh>().text = cantidad;

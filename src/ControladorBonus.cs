@@ -32,7 +32,7 @@ public class ControladorBonus : MonoBehaviour
 	void Update ()
 	{
 		// Bonuses are only checked while GameManager.pantallaActual is below 9.
-		if (GameManager.pantallaActual < 9) {
+		if (GameManager.pantallaActual < GameManager.PANTALLAS_POR_NIVEL) {
 			// Each bonus fires once per reset. Because of the else-if, the mega bonus waits a
 			// frame if both thresholds are somehow met at once.
 			if (contador == CANTIDAD_BONUS_SIMPLE && !bonusSimple) {

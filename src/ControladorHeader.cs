@@ -36,7 +36,7 @@ public class ControladorHeader : MonoBehaviour {
 	{
 		// Shows the selected level as 1-based against the nine levels of a category, so level 0
 		// shows "1/9".
-		preguntasRealizadas.guiText.text = (GameManager.pantallaSeleccionada+1) + "/" + 9;
+		preguntasRealizadas.guiText.text = (GameManager.pantallaSeleccionada+1) + "/" + GameManager.PANTALLAS_POR_NIVEL;
 		activo = true;
 	}
 

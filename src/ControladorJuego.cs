@@ -179,7 +179,7 @@ public class ControladorJuego : MonoBehaviour {
 	{
 		// Uses exact equality, so the counter must reach exactly 6; only cerrarPregunta increments
 		// it and only this method resets it.
-		if(contadorIntersticial == 6)
+		if(contadorIntersticial == GameManager.INTERVALO_INTERSTICIAL)
 		{
 			contadorIntersticial = 0;
 			GameManager.determinarIntersticial();
@@ -292,7 +292,7 @@ public class ControladorJuego : MonoBehaviour {
 		yield return new WaitForSeconds(animation["mostrarGUIJuego"].length);
 		// The index has already been increased on a correct answer, so 9 means the last of the
 		// nine levels was just solved.
-		if(GameManager.pantallaSeleccionada < 9)
+		if(GameManager.pantallaSeleccionada < GameManager.PANTALLAS_POR_NIVEL)
 		{
 			StartCoroutine(mostrarCartelAccion());
 		}
@@ -386,7 +386,7 @@ public class ControladorJuego : MonoBehaviour {
 		mensaje.animation["mensajeRespuesta"].speed = 1f;
 		mensaje.animation["mensajeRespuesta"].normalizedTime = 0f;
 		mensaje.animation.Play("mensajeRespuesta");
-		yield return new WaitForSeconds(2f);
+		yield return new WaitForSeconds(GameManager.DURACION_CARTEL);
 		mensaje.animation["mensajeRespuesta"].speed = -1f;
 		mensaje.animation["mensajeRespuesta"].normalizedTime = 1f;
 		mensaje.animation.Play("mensajeRespuesta");
@@ -485,7 +485,7 @@ public class ControladorJuego : MonoBehaviour {
 				}
 			}
 			GameManager.respuestasCorrectas++;
-			GameManager.monedas+= 10;
+			GameManager.monedas+= GameManager.MONEDAS_POR_PREGUNTA;
 			// The unlocked level only advances when the level just played is the furthest one
 			// unlocked, in the saved category.
 			if(GameManager.pantallaActual == GameManager.pantallaSeleccionada && PlayerPrefs.GetInt("categoriaActual") == GameManager.categoriaActual)

@@ -66,7 +66,7 @@ public class ControladorPresentacion : MonoBehaviour {
 				// The gift needs strictly more than 86400 seconds (24 hours) since the last one,
 				// e.g. last=1000 gives a gift from now=87401 onward. The timestamp is saved only
 				// when the gift is granted.
-				if (now - last > 86400) {
+				if (now - last > GameManager.TIEMPO_REGALO) {
 						PlayerPrefs.SetInt ("last", now);
 						return true;
 				}

@@ -63,7 +63,7 @@ public class ControladorStore : MonoBehaviour {
 				botonApretado = false;
 				// The cost of one hint, 50 coins, matches the amount checked and subtracted in
 				// canjear.
-				monedasNecesarias.text = 50.ToString ();
+				monedasNecesarias.text = GameManager.PRECIO_AYUDAS.ToString ();
 				setearSaldo ();
 				// The balance is refreshed every second, so coin changes made elsewhere appear
 				// while the store is open.
@@ -198,11 +198,11 @@ public class ControladorStore : MonoBehaviour {
 		{
 				// A purchase needs at least 50 coins, so the balance never goes below zero here.
 				// Hints are incremented in memory; saving them is done through guardarAyudas.
-				if (GameManager.monedas >= 50) {
+				if (GameManager.monedas >= GameManager.PRECIO_AYUDAS) {
 						GameManager.ayudas++;
 						ReproducirSonido.sonido (sonidoMonedas, transform.position);
 						StartCoroutine (mostrarMensaje ("Canje realizado!"));
-						GameManager.monedas -= 50;
+						GameManager.monedas -= GameManager.PRECIO_AYUDAS;
 						setearSaldo ();	
 				} else {
 						ReproducirSonido.sonido (sonidoError, transform.position);

@@ -6,7 +6,7 @@ public class ControladorTeclado : MonoBehaviour {
 	
 		public static ControladorTeclado instancia;
 		
-		public GameObject[] teclas = new GameObject[14];
+		public GameObject[] teclas = new GameObject[GameManager.CANTIDAD_TECLAS_FILA * GameManager.CANTIDAD_FILAS_TECLADO];
 		public static int numeroTecla;
 		public AudioClip sonidoTecla;
 		public static bool ingresando;
@@ -151,8 +151,8 @@ public class ControladorTeclado : MonoBehaviour {
 				
 				anchoCamara = ancho;
 				
-				float escalaMaxima = anchoCamara - ((margenes * 2f) + separacionTeclas * 6f);
-				float d = escalaMaxima / 7f;
+				float escalaMaxima = anchoCamara - ((margenes * 2f) + separacionTeclas * (GameManager.CANTIDAD_TECLAS_FILA - 1));
+				float d = escalaMaxima / GameManager.CANTIDAD_TECLAS_FILA;
 				
 				sizeTeclasX = d;
 				

@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour {
 		public const int MONEDAS_POR_PREGUNTA = 10;
 		public const int CANTIDAD_TECLAS_FILA = 7;
 		public const int CANTIDAD_FILAS_TECLADO = 2;
-		public const int INTERVALO_INSTERSICIAL = 6;
+		public const int INTERVALO_INTERSTICIAL = 6;
     public const int PRECIO_AYUDAS = 50;
     
 		public const string NOMBRE_JUEGO = "Adivina la Palabra";
