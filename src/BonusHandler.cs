@@ -45,17 +45,13 @@ public class BonusHandler : MonoBehaviour {
 		// Any tipo other than "simple" is treated as a mega bonus.
 		if(tipo == "simple"){
 			ReproducirSonido.sonido(sonidoBonusSimple,transform.position);
-			string cantidad = "X"+ControladorBonus.CANTIDAD_BONUS_SIMPLE;
-			cantidadBonus.GetComponent<TextMesh>().text = cantidad;
-			cantidad = "+"+ControladorBonus.puntajeBonusSimple;
-			cantidadPuntaje.GetComponent<TextMesh>().text = cantidad;
+			cantidadBonus.GetComponent<TextMesh>().text = "X"+ControladorBonus.CANTIDAD_BONUS_SIMPLE;
+			cantidadPuntaje.GetComponent<TextMesh>().text = "+"+ControladorBonus.puntajeBonusSimple;
 		}
 		else{
 			ReproducirSonido.sonido(sonidoBonusMega,transform.position);
-			string cantidad = "X"+ControladorBonus.CANTIDAD_BONUS_MEGA;
-			cantidadBonus.GetComponent<TextMesh>().text = cantidad;
-			cantidad = "+"+ControladorBonus.puntajeBonusMega;
-			cantidadPuntaje.GetComponent<TextMesh>().text = cantidad;
+			cantidadBonus.GetComponent<TextMesh>().text = "X"+ControladorBonus.CANTIDAD_BONUS_MEGA;
+			cantidadPuntaje.GetComponent<TextMesh>().text = "+"+ControladorBonus.puntajeBonusMega;
 		}
 	}
 	

@@ -169,10 +169,9 @@ public class ControladorCategorias : MonoBehaviour
 		if (bloquesCategoria.Length==0) {
 			IList categorias = Datos.instancia.categorias;
 			float separacionEntreBloques = 0.1f;
-			ControladorCategorias cc = this;
 			// A throwaway instance is used only to measure a block's height.
 			GameObject referencia = (GameObject)Instantiate (Resources.Load ("BloqueCategoria"));
-			cc.medidasBloque = referencia.transform.FindChild ("Contenedor").FindChild ("FondoCategoria").GetComponent<SpriteRenderer> ().bounds.size;		
+			medidasBloque = referencia.transform.FindChild ("Contenedor").FindChild ("FondoCategoria").GetComponent<SpriteRenderer> ().bounds.size;		
 			Destroy (referencia);
 			int i = 0;
 			bloquesCategoria = new GameObject[categorias.Count];

@@ -73,7 +73,7 @@ public class ControladorJuego : MonoBehaviour {
 		{
 			GameManager.info = string.Empty;
 			GameManager.link = string.Empty;
-			ControladorTeclado.instancia.GetComponent<ControladorTeclado>().destruir();
+			ControladorTeclado.instancia.destruir();
 			GameManager.clickHabilitado = true;
 			botonApretado = false;
 			GameManager.jugando = false;
@@ -245,7 +245,7 @@ public class ControladorJuego : MonoBehaviour {
 		IList preguntas = Camera.main.GetComponent<Datos>().preguntas;
 		// The level index selects an entry in the question list, so the list needs at least as
 		// many entries as there are levels, which is nine here.
-		IDictionary datos = (IDictionary) (preguntas)[GameManager.pantallaSeleccionada];
+		IDictionary datos = (IDictionary) preguntas[GameManager.pantallaSeleccionada];
 		GameManager.respuestaCorrecta = datos["respuesta"].ToString().ToLower();
 		GameManager.imagenPregunta = datos["img"].ToString();
 		// An empty type is shown as "..." so that the label is never blank.

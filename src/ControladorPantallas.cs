@@ -71,7 +71,7 @@ public class ControladorPantallas : MonoBehaviour {
 					{
 						if(!botonApretado && o.tag == "BloquePantalla")
 						{
-							BloquePantalla bloque = (BloquePantalla) o.transform.parent.GetComponent<BloquePantalla>();
+							BloquePantalla bloque = o.transform.parent.GetComponent<BloquePantalla>();
 							if(bloque.habilitado)
 							{
 								GameManager.pantallaSeleccionada = bloque.numeroPantalla;

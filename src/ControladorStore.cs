@@ -222,7 +222,7 @@ public class ControladorStore : MonoBehaviour {
 						// settings button) restored on close.
 						if (GameManager.modulo == "jugar1") {
 								ControladorJuego.instancia.switchCartelAccion ();
-								Util.instancia.animacion (ControladorJuego.instancia.BannerStore.gameObject, "moverBannerStore", -1);
+								Util.instancia.animacion (ControladorJuego.instancia.BannerStore, "moverBannerStore", -1);
 								ControladorJuego.instancia.botonSettings.SetActive (true);
 						}
 						GameManager.popup = false;
@@ -241,7 +241,7 @@ public class ControladorStore : MonoBehaviour {
 		
 		private IEnumerator mostrarMensaje (string texto)
 		{
-				TextMesh tm = (TextMesh)mensaje.GetComponent<TextMesh> ();
+				TextMesh tm = mensaje.GetComponent<TextMesh> ();
 				mensaje.SetActive (true);
 				tm.text = texto;
 				int numero = ++mensajesMostrados;

@@ -111,7 +111,7 @@ public class ControladorTablero : MonoBehaviour {
 			Handheld.Vibrate ();
 		}
 		foreach (GameObject b in bloques) {
-			GameObject interno = (GameObject)b.transform.FindChild ("Interno").gameObject;
+			GameObject interno = b.transform.FindChild ("Interno").gameObject;
 			interno.animation ["error"].speed = 1;
 			interno.animation ["error"].normalizedTime = 0;
 			interno.animation.Play ("error");
@@ -126,7 +126,7 @@ public class ControladorTablero : MonoBehaviour {
 	public void normalizarTablero ()
 	{
 		foreach (GameObject b in bloques) {
-			GameObject interno = (GameObject)b.transform.FindChild ("Interno").gameObject;
+			GameObject interno = b.transform.FindChild ("Interno").gameObject;
 			interno.animation ["error"].speed = -1;
 			interno.animation ["error"].normalizedTime = 1;
 			interno.animation.Play ("error");
@@ -155,8 +155,7 @@ public class ControladorTablero : MonoBehaviour {
 		margenes = 0.2f;
 		// determina el ancho de la camara
 		float cameraHeight = Camera.main.orthographicSize * 2;
-		float cameraWidth = cameraHeight / Screen.height * Screen.width;
-		anchoCamara = cameraWidth;
+		anchoCamara = cameraHeight / Screen.height * Screen.width;
 		// determina el ancho total para las teclas
 		float totalAnchoTeclas = anchoCamara - (margenes * 2 + separacionTeclas * (Mathf.Clamp(anchoMax, 7, 20) - 1));
 		// determina cuanto tiene que medir de ancho cada tecla

@@ -147,9 +147,7 @@ public class ControladorTeclado : MonoBehaviour {
 				margenes = 0.2f;
 				
 				float heightInUnits = Camera.main.orthographicSize * 2;
-				float ancho = heightInUnits / Screen.height * Screen.width;
-				
-				anchoCamara = ancho;
+				anchoCamara = heightInUnits / Screen.height * Screen.width;
 				
 				float escalaMaxima = anchoCamara - ((margenes * 2f) + separacionTeclas * (GameManager.CANTIDAD_TECLAS_FILA - 1));
 				float d = escalaMaxima / GameManager.CANTIDAD_TECLAS_FILA;
@@ -206,7 +204,7 @@ public class ControladorTeclado : MonoBehaviour {
 						}
 						
 						if(letra.text == string.Empty || letra.text == " ") {
-								letra.text = randChar(vocales).ToString();
+								letra.text = randChar(vocales);
 						}
 				}
 				desordenarTeclas();
@@ -229,16 +227,16 @@ public class ControladorTeclado : MonoBehaviour {
 		private void reshuffle(char[] texts)
 		{
 				for(int i = 0; i < texts.Length; i++) {
-						string t = texts[i].ToString();
+						char t = texts[i];
 						int r = Random.Range(i, texts.Length);
 						texts[i] = texts[r];
-						texts[r] = t[0];
+						texts[r] = t;
 				}
 		}
 		
 		private string randChar(string[] t) {
 				int i = Random.Range(0, t.Length);
-				return t[i].ToString();
+				return t[i];
 		}
 	
 }

@@ -152,11 +152,8 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public static void determinarIntersticial () {
-		GameObject ads;
-		ads = (GameObject) Instantiate(Resources.Load("ads"));
-		string sponsor = "admob";
-
-		ads.GetComponent<ControladorAds>().Sponsor = sponsor;
+		GameObject ads = (GameObject) Instantiate(Resources.Load("ads"));
+		ads.GetComponent<ControladorAds>().Sponsor = "admob";
     }
     public const int DURACION_CARTEL = 2;
 		
