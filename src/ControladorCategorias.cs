@@ -25,7 +25,7 @@ public class ControladorCategorias : MonoBehaviour
 	private GameObject fondoTitulo;
 	private float ultimoToque;
 	private float posicionContenedorCategorias;
-	private float velocidadBloqueApps;
+	private float velocidadBloqueCategorias;
 	private float ultimaPosicion;
 	private float posicionPrimerBloque;
 	private GameObject fondoNegro;
@@ -107,7 +107,7 @@ public class ControladorCategorias : MonoBehaviour
 							contenedorMovible.transform.position = new Vector3 (contenedorMovible.transform.position.x, posicionNueva, contenedorMovible.transform.position.z);
 							// The last frame's movement is stored as the fling speed for the
 							// inertia branch.
-							velocidadBloqueApps = ultimaPosicion - contenedorMovible.transform.position.y;
+							velocidadBloqueCategorias = ultimaPosicion - contenedorMovible.transform.position.y;
 						}
 					}
 				} else if (touch.phase == TouchPhase.Ended) {
@@ -140,19 +140,19 @@ public class ControladorCategorias : MonoBehaviour
 				// With no finger down, the fling speed is capped at 0.6 per frame and decays by
 				// 0.4 per second toward zero without changing sign. Example: 0.6 stops after 1.5
 				// s.
-				if (velocidadBloqueApps != 0) {
-					velocidadBloqueApps = Mathf.Clamp (velocidadBloqueApps, -0.6f, 0.6f);
-					if (velocidadBloqueApps > 0) {
-						velocidadBloqueApps = velocidadBloqueApps - (0.4f * Time.deltaTime);
-						velocidadBloqueApps = Mathf.Clamp (velocidadBloqueApps, 0, 100);
-					} else if (velocidadBloqueApps < 0) {
-						velocidadBloqueApps = velocidadBloqueApps + (0.4f * Time.deltaTime);
-						velocidadBloqueApps = Mathf.Clamp (velocidadBloqueApps, -100, 0);
+				if (velocidadBloqueCategorias != 0) {
+					velocidadBloqueCategorias = Mathf.Clamp (velocidadBloqueCategorias, -0.6f, 0.6f);
+					if (velocidadBloqueCategorias > 0) {
+						velocidadBloqueCategorias = velocidadBloqueCategorias - (0.4f * Time.deltaTime);
+						velocidadBloqueCategorias = Mathf.Clamp (velocidadBloqueCategorias, 0, 100);
+					} else if (velocidadBloqueCategorias < 0) {
+						velocidadBloqueCategorias = velocidadBloqueCategorias + (0.4f * Time.deltaTime);
+						velocidadBloqueCategorias = Mathf.Clamp (velocidadBloqueCategorias, -100, 0);
 					}
 				
 					if (contenedorMovible.transform.position.y >= bottomY) {
 						if (contenedorMovible.transform.position.y <= topY) {
-							posicionNueva = Mathf.Clamp (contenedorMovible.transform.position.y - (velocidadBloqueApps), bottomY, topY);
+							posicionNueva = Mathf.Clamp (contenedorMovible.transform.position.y - (velocidadBloqueCategorias), bottomY, topY);
 							contenedorMovible.transform.position = new Vector3 (contenedorMovible.transform.position.x, posicionNueva, contenedorMovible.transform.position.z);
 						}
 					}

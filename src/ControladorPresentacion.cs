@@ -30,10 +30,10 @@ public class ControladorPresentacion : MonoBehaviour {
 		
 		public void animar ()
 		{
-				StartCoroutine (a ());
+				StartCoroutine (animacionPresentacion ());
 		}
 		
-		private IEnumerator a ()
+		private IEnumerator animacionPresentacion ()
 		{
 				Util.instancia.animacion (gameObject, "presentacion", 1);
 				yield return new WaitForSeconds (animation ["presentacion"].length);

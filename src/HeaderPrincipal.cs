@@ -79,8 +79,8 @@ public class HeaderPrincipal : MonoBehaviour {
 
 		float width = marco.renderer.bounds.size.x;
 		// The scale is chosen so the frame spans 15% of the header width.
-		float height = anchoHeader/width * 0.15f;
-		marco.transform.localScale = new Vector3(height, marco.transform.localScale.y, 1);
+		float escala = anchoHeader/width * 0.15f;
+		marco.transform.localScale = new Vector3(escala, marco.transform.localScale.y, 1);
 
 		width = marco.renderer.bounds.size.x;
 		// Placed to the left of the login button, whose width arrives as medida, flush against it.
@@ -96,8 +96,8 @@ public class HeaderPrincipal : MonoBehaviour {
 
 		float width = marco.renderer.bounds.size.x;
 		// The login frame spans 25% of the header width, anchored to the right edge.
-		float height = anchoHeader/width * 0.25f;
-		marco.transform.localScale = new Vector3(height, marco.transform.localScale.y, 1);
+		float escala = anchoHeader/width * 0.25f;
+		marco.transform.localScale = new Vector3(escala, marco.transform.localScale.y, 1);
 
 		width = marco.renderer.bounds.size.x;
 		marco.transform.position = new Vector3( anchoHeader/2 - width/2, marco.transform.position.y, 1);
@@ -114,8 +114,8 @@ public class HeaderPrincipal : MonoBehaviour {
 		GameObject boton = botonNavegacion.transform.FindChild("boton").gameObject;
 		
 		float width = marco.renderer.bounds.size.x;
-		float height = anchoHeader/width * 0.15f;
-		marco.transform.localScale = new Vector3(height, marco.transform.localScale.y, 1);
+		float escala = anchoHeader/width * 0.15f;
+		marco.transform.localScale = new Vector3(escala, marco.transform.localScale.y, 1);
 		
 		width = marco.renderer.bounds.size.x;
 		// Anchored to the left edge of the header.

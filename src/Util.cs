@@ -50,15 +50,15 @@ public class Util : MonoBehaviour {
 		m.transform.localScale = new Vector3(tamanioAncho, tamanioAlto, 1);
 	}
 	
-	public void resizePorcentaje(GameObject m, int porecentajeAncho){
+	public void resizePorcentaje(GameObject m, int porcentajeAncho){
 		// 50 gives half the screen width. The Y scale is left unchanged.
-		float porcentaje = (float)porecentajeAncho / 100;
+		float porcentaje = (float)porcentajeAncho / 100;
 		float ancho = (worldScreenWidth * m.transform.localScale.x )/m.renderer.bounds.size.x * porcentaje;
 		m.transform.localScale = new Vector3(ancho, m.transform.localScale.y, 1);
 	}
 	
-	public void resizePorcentaje(GameObject m, int porecentajeAncho, int porcentajeAlto){
-		float porcentajeX = (float)porecentajeAncho / 100;
+	public void resizePorcentaje(GameObject m, int porcentajeAncho, int porcentajeAlto){
+		float porcentajeX = (float)porcentajeAncho / 100;
 		float porcentajeY = (float)porcentajeAlto / 100;
 		float ancho = (worldScreenWidth  * m.transform.localScale.x )/m.renderer.bounds.size.x * porcentajeX;
 		float alto = (worldScreenHeight * m.transform.localScale.y )/m.renderer.bounds.size.y * porcentajeY;
